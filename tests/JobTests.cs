@@ -85,4 +85,120 @@ public class JobTests : GameTest
 		Assert.Equal(GameData.StateType.Over, GameData.nowState);
 		Assert.True(GameData.NextNum >= 5);
 	}
+
+	[Fact]
+	public void RewardsSpawnFromComboFourAndACandyEatenAddsALife()
+	{
+		Start();
+		UnityEngine.Random.seed = 1;
+		Run();
+		for (int i = 0; i < 60 && Host.Find("Candy").collider == null; i++) TapInWindow();
+		int life = GameData.Life;
+		Host.Tap("Candy");
+		Assert.Equal(life + 1, GameData.Life);
+		Assert.Equal(1, GameData.Eat_Candy);
+		Assert.Equal(life.ToString(), UI("Play/Reward/Candy/0").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void GameOverSavesTheRunAndCountsTheScoreUp()
+	{
+		Start();
+		Run();
+		Host.Wait(1);
+		EndRun();
+		int score = GameData.NextNum;
+		Assert.Equal(1, PlayerPrefs.GetInt("Dead_Normal"));
+		Assert.Equal("1-" + score, PlayerPrefs.GetString("Rank"));
+		Assert.Equal(score, PlayerPrefs.GetInt("MaxNum"));
+		Assert.Equal(3, PlayerPrefs.GetInt("MaxCombo"));
+		Assert.Contains("Over/OverNum/Score: " + score, Host.Show());
+		Assert.True(Shown("Over/Share/Label"));
+		Press("Over/Exit");
+		Assert.Equal(GameData.StateType.Main, GameData.nowState);
+	}
+
+	[Fact]
+	public void PauseShowsTheStatsAndCloseResumesTheRun()
+	{
+		PlayerPrefs.SetInt("Dead_Bat", 4);
+		Start();
+		Run();
+		Host.Key("Escape");
+		Assert.True(GameData.Pause);
+		Assert.StartsWith("4\n0\n0\n4", Text("About/Rotate/Support/S2"));
+		Press("About/Right");
+		Press("About/Rotate/Item/2001");
+		Assert.Equal("Hot chocolate: double speed, no misses.", Text("About/Rotate/Item/PS/Label"));
+		Press("About/Close");
+		Host.Wait(1.1f);
+		Assert.False(GameData.Pause);
+		Host.Pause();
+		Assert.True(GameData.Pause);
+		Press("About/Home");
+		Assert.Equal(GameData.StateType.Main, GameData.nowState);
+	}
+
+	[Fact]
+	public void TheShopSellsARoleAndEquipsIt()
+	{
+		PlayerPrefs.SetInt("NowGold", 1000);
+		Start();
+		Press("Main/Shop");
+		Press("Shop/Tabs/Role");
+		Press("Shop/List/10");
+		Assert.True(Shown("Shop/Buy"));
+		Press("Shop/Buy");
+		Assert.Equal(200, PlayerPrefs.GetInt("NowGold"));
+		Assert.Contains("JS_C_2|1|0", PlayerPrefs.GetString("ShopList"));
+		Host.Wait(0.5f);
+		Assert.Contains("Shop/GoldNum: 00200", Host.Show());
+		Press("Shop/List/10");
+		Assert.Equal("JS_C_2", ShopManager._Instance.EquipRole.iconName);
+		Assert.Contains("JS_C_1|1|0-JS_C_2|2|0", PlayerPrefs.GetString("ShopList"));
+		Assert.Equal("Role", PlayerControl._Instance.Frame.GetChild(PlayerControl._Instance.Frame.childCount - 1).name);
+		Press("Shop/Close");
+		Host.Wait(0.5f);
+		Assert.Equal(Vector3.one, UI("Main").localScale);
+	}
+
+	[Fact]
+	public void AGoldPackFailsInTheStoreAndAddsGoldOnlyWhenAPurchaseSucceeds()
+	{
+		Start();
+		Press("Main/Shop");
+		Press("Shop/List/7");
+		Press("Shop/Buy");
+		Assert.Contains("[message] Warning: Store Failed!!!", Out.ToString());
+		Assert.Equal(0, GameData.NowGold);
+		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult(true, "pita_gold_10000"));
+		Assert.Equal(10000, GameData.NowGold);
+	}
+
+	[Fact]
+	public void TheLocalRankListsTheBestRunsAndMarksTheLatest()
+	{
+		PlayerPrefs.SetString("Rank", "2-300|1-100");
+		PlayerPrefs.SetInt("Dead_Normal", 2);
+		Start();
+		Press("Main/Rank");
+		Assert.Equal("300", Text("Rank/List/0/score"));
+		Assert.Equal("[FFFF00]2th run", Text("Rank/List/0/name"));
+		Assert.Equal("1th run", Text("Rank/List/1/name"));
+		Press("Rank/Close");
+	}
+
+	[Fact]
+	public void TheGooglePlayBoardTakesTheBestScore()
+	{
+		PlayerPrefs.SetInt("MaxNum", 77);
+		Start();
+		Press("Main/Rank");
+		Press("Main/Rank");
+		Assert.Equal("77", Text("Rank/List/0/score"));
+		Assert.Equal(SA_Singleton<GooglePlayManager>.instance.GetPlayerById("local").name, Text("Rank/List/0/name"));
+		Assert.Equal(string.Empty, Text("Rank/List/1/name"));
+		Press("Rank/Google");
+		Assert.Contains("[leaderboard] YOUR_LEADERBOARD_ID", Out.ToString());
+	}
 }
