@@ -15,6 +15,12 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
+		Fresh();
+		Console.SetOut(Out);
+	}
+
+	protected static void Fresh()
+	{
 		foreach (Assembly a in new[] { typeof(GameData).Assembly, typeof(Engine).Assembly, typeof(Host).Assembly })
 			foreach (Type t in a.GetTypes().Where(t => !t.ContainsGenericParameters))
 			{
@@ -28,7 +34,6 @@ public abstract class GameTest
 				il.Emit(OpCodes.Ret);
 				init.Invoke(null, null);
 			}
-		Console.SetOut(Out);
 	}
 
 	// Starts the game as a player who has played before, on the main screen, unless the guide is wanted.

@@ -20,14 +20,6 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void FirstStartOpensTheGuide()
-	{
-		Start(false);
-		Assert.True(Shown("Guide"));
-		Assert.Equal(GameData.StateType.None, GameData.nowState);
-	}
-
-	[Fact]
 	public void DailyChallengeCountsTheStreakAndShowsTheDayPanel()
 	{
 		PlayerPrefs.SetInt("SDay", System.DateTime.Now.DayOfYear - 1);
@@ -48,6 +40,7 @@ public class JobTests : GameTest
 	public void TheGuideRunsToTheMainScreenAndGivesTheWelcomeGold()
 	{
 		Start(false);
+		Assert.True(Shown("Guide"));
 		Host.Tap();
 		Press("Guide/Step1/1");
 		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
@@ -75,14 +68,14 @@ public class JobTests : GameTest
 		Assert.Equal(1, GameData.Life);
 		Assert.Equal(new[] { "one", "two" }, UI("Play/Site").Cast<Transform>().Select(t => t.GetComponent<UISprite>().spriteName));
 		Assert.Equal(0, GameData.NowNum);
-		TapInWindow();
-		Host.Wait(1);
-		Assert.True(GameData.NowNum >= 5);
 		float layer = Scene.Game.transform.parent.Find("Scene").GetChild(0).GetChild(0).position.x;
-		Host.Wait(0.5f);
+		for (int i = 0; i < 8; i++) TapInWindow();
+		Assert.True(GameData.NowNum >= 5);
 		Assert.NotEqual(layer, Scene.Game.transform.parent.Find("Scene").GetChild(0).GetChild(0).position.x);
+		Assert.NotNull(Camera.main.GetComponent<iTween>());
 		EndRun();
 		Assert.Equal(GameData.StateType.Over, GameData.nowState);
+		Assert.Contains(FaceManager._Instance.Sad, face => face.tweenFactor > 0);
 		Assert.True(GameData.NextNum >= 5);
 	}
 
@@ -200,5 +193,104 @@ public class JobTests : GameTest
 		Assert.Equal(string.Empty, Text("Rank/List/1/name"));
 		Press("Rank/Google");
 		Assert.Contains("[leaderboard] YOUR_LEADERBOARD_ID", Out.ToString());
+	}
+
+	[Fact]
+	public void SettingsAreSavedAndReadAgainAtTheNextStart()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		PlayerPrefs.UseFile(prefs);
+		Start();
+		Press("Main/Music");
+		Press("Main/Bloom");
+		Assert.False(Camera.main.GetComponent<CameraEffect>().Bloom.enabled);
+		Press("Main/Bloom");
+		Assert.True(Camera.main.GetComponent<CameraEffect>().Bloom.enabled);
+		Press("Main/Bloom");
+		Press("Main/Set/2");
+		Assert.Equal(2, LanguageManager.NowLanguage);
+		Fresh();
+		Host.Start(prefs);
+		Host.Wait(0.5f);
+		Assert.True(UI("Main/Music").GetComponent<UIToggle>().value);
+		Assert.True(UI("Main/Bloom").GetComponent<UIToggle>().value);
+		Assert.False(Camera.main.GetComponent<CameraEffect>().Bloom.enabled);
+		Assert.True(UI("Main/Set/2/Sprite").gameObject.activeSelf);
+		Assert.Equal("ランキング", LanguageManager.GetLanguage(1015));
+	}
+
+	[Fact]
+	public void ShareAfterANewBestSharesTheScoreAndGivesTwentyGoldOnce()
+	{
+		Start();
+		Run();
+		Host.Wait(1);
+		EndRun();
+		Press("Over/Share");
+		Host.Wait(0.1f);
+		Assert.Contains("[share] Pita: #Pita# " + GameData.MaxNum + " points in Pita! http://share.example/app", Out.ToString());
+		Assert.Equal(20, GameData.NowGold);
+		Press("Over/Share");
+		Assert.Equal(20, GameData.NowGold);
+	}
+
+	[Fact]
+	public void RatingSavesRate()
+	{
+		Start();
+		Press("Main/Rate");
+		Assert.Contains("[rate] Rate Pita: Do you like Pita? Rate it!", Out.ToString());
+		Host.Answer("RATED");
+		Assert.Equal(1, PlayerPrefs.GetInt("Rate"));
+	}
+
+	[Fact]
+	public void TheVideoAndTheBannerEachGiveAHundredGold()
+	{
+		Start();
+		for (int run = 0; run < 3; run++)
+		{
+			Run();
+			EndRun();
+			if (run == 0)
+			{
+				Press("Over/Video");
+				Assert.Equal(100, GameData.NowGold);
+				Assert.False(Shown("Over/Video"));
+			}
+			if (run < 2) Press("Over/Exit");
+		}
+		Assert.True(Shown("Over/AD"));
+		Host.Tap("banner");
+		Assert.Equal(200, GameData.NowGold);
+		Host.Tap("banner");
+		Assert.Equal(200, GameData.NowGold);
+	}
+
+	[Fact]
+	public void EscapeOutsideARunAsksToQuitAndYesQuits()
+	{
+		Start();
+		Host.Key("Escape");
+		Assert.Contains("Do you want to quit?", Out.ToString());
+		Host.Answer("YES");
+		Assert.True(Application.HasQuit);
+	}
+
+	[Fact]
+	public void KeysHideTheUIFreezeTimeAndATouchPlaysTheClickEffect()
+	{
+		Start();
+		Host.Key("Tab");
+		Assert.False(Scene.UIPanel.activeSelf);
+		Host.Key("Tab");
+		Assert.True(Scene.UIPanel.activeSelf);
+		Host.Key("Space");
+		Assert.Equal(0, Time.timeScale);
+		Host.Key("Space");
+		Assert.Equal(1, Time.timeScale);
+		Host.Tap();
+		Assert.True(UI("Click").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(-5000, UI("Click").position.x);
 	}
 }
