@@ -75,7 +75,7 @@ public class JobTests : GameTest
 		Assert.NotNull(Camera.main.GetComponent<iTween>());
 		EndRun();
 		Assert.Equal(GameData.StateType.Over, GameData.nowState);
-		Assert.Contains(FaceManager._Instance.Sad, face => face.tweenFactor > 0);
+		Assert.Contains(FaceManager._Instance.Sad, face => face.enabled);
 		Assert.True(GameData.NextNum >= 5);
 	}
 
