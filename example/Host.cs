@@ -93,7 +93,9 @@ public static class Host
 		StringBuilder s = new StringBuilder();
 		s.AppendLine("state: " + GameData.nowState + (GameData.Pause ? " (paused)" : "") + ", gold " + GameData.NowGold + ", best " + GameData.MaxNum
 			+ (GameData.nowState == GameData.StateType.Play ? ", life " + GameData.Life + ", combo " + GameData.NowCombo + ", score " + (int)GameData.NowNum : "")
-			+ (JudgeControl._Instance.canClick ? ", jump window open" : ""));
+			+ (JudgeControl._Instance.canClick ? ", jump window open" : "") + (Time.timeScale == 0 ? ", time frozen" : ""));
+		CameraEffect camera = Camera.main.GetComponent<CameraEffect>();
+		s.AppendLine("camera: bloom " + (camera.Bloom.enabled ? "on" : "off") + ", blur " + (camera.Blur.enabled ? "on" : "off"));
 		List<string> buttons = new List<string>(), items = new List<string>();
 		List<Transform> all = new List<Transform>();
 		Collect(Scene.UIPanel.transform, all);
@@ -107,6 +109,7 @@ public static class Host
 			UISprite sprite = t.GetComponent<UISprite>();
 			if (sprite != null && t.GetComponent<RewardJudge>() == null && !(sprite.spriteName.Length == 1 && char.IsDigit(sprite.spriteName[0])))
 				s.AppendLine("  " + PathOf(t) + ": [" + sprite.spriteName + "]");
+			if (t.GetComponent<UIToggle>() != null) s.AppendLine("  " + PathOf(t) + ": " + (t.GetComponent<UIToggle>().value ? "checked" : "unchecked"));
 			if (t.GetComponent<UIButton>() != null && t.collider.enabled) buttons.Add(PathOf(t));
 			if (t.GetComponent<RewardJudge>() != null) items.Add(t.name);
 		}

@@ -151,7 +151,7 @@ public static class Scene
 		AlphaTween(main);
 		Obj("Best", main, -300, 500);
 		Transform set = Obj("Set", main);
-		for (int i = 0; i < 3; i++) Hidden(Obj("Sprite", Button(i.ToString(), set, ui, "SetLanguage", -100 + i * 100, -500)));
+		for (int i = 0; i < 3; i++) Hidden(Sprite("Sprite", Button(i.ToString(), set, ui, "SetLanguage", -100 + i * 100, -500), "check").transform);
 		Button("Play", main, mode, "GameStart", 0, 0);
 		Transform shopButton = Button("Shop", main, ui, "ShowShop", -200, -300);
 		Button("Rank", main, control, "OpenRank", 0, -300);

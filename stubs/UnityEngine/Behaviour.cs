@@ -8,7 +8,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool isEnabled = true;
-		internal bool awoken, started;
+		internal bool awoken, started, onEnabled;
 
 		public bool enabled
 		{
@@ -18,7 +18,7 @@ namespace UnityEngine
 				if (isEnabled == value) return;
 				isEnabled = value;
 				if (!awoken || !gameObject.activeInHierarchy) return;
-				if (value) Call("OnEnable"); else Disabled(false);
+				if (value) Enable(); else Disabled(false);
 			}
 		}
 
@@ -38,12 +38,23 @@ namespace UnityEngine
 			return m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : args);
 		}
 
-		internal virtual void Disabled(bool deactivated) { Call("OnDisable"); }
+		internal void Enable()
+		{
+			if (onEnabled) return;
+			onEnabled = true;
+			Call("OnEnable");
+		}
+
+		internal virtual void Disabled(bool deactivated)
+		{
+			onEnabled = false;
+			Call("OnDisable");
+		}
 
 		internal override Component Copy()
 		{
 			Behaviour b = (Behaviour)base.Copy();
-			b.awoken = b.started = false;
+			b.awoken = b.started = b.onEnabled = false;
 			return b;
 		}
 	}
@@ -113,15 +124,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForEndOfFrame { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ExecuteInEditMode : Attribute { }

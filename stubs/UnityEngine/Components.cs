@@ -57,9 +57,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D(int width, int height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
@@ -69,7 +68,6 @@ namespace UnityEngine
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
 	}
@@ -106,11 +104,10 @@ namespace UnityEngine
 		// The looping clip: its length, and its events as time -> method sent to this object.
 		public float length = 1;
 		public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
-		public float time;
-		public string state, trigger;
+		float time;
 
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; time = normalizedTime * length; }
-		public void SetTrigger(string name) { trigger = name; }
+		public void Play(string stateName, int layer, float normalizedTime) { time = normalizedTime * length; }
+		public void SetTrigger(string name) { }
 
 		internal void Advance()
 		{

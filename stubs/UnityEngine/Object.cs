@@ -78,7 +78,7 @@ namespace UnityEngine
 					if (b == null) continue;
 					if (before[i]) { b.Disabled(true); continue; }
 					b.Awaken();
-					if (b.enabled && tree[i].activeInHierarchy) b.Call("OnEnable");
+					if (b.enabled && tree[i].activeInHierarchy) b.Enable();
 				}
 			}
 		}
@@ -98,7 +98,7 @@ namespace UnityEngine
 			if (b != null && activeInHierarchy)
 			{
 				b.Awaken();
-				if (b.enabled) b.Call("OnEnable");
+				if (b.enabled) b.Enable();
 			}
 			return c;
 		}

@@ -79,9 +79,4 @@ namespace UnityEngine
 			File.WriteAllLines(file, lines);
 		}
 	}
-
-	public static class Debug
-	{
-		public static void Log(object message) { Console.WriteLine(message); }
-	}
 }
