@@ -38,10 +38,10 @@ public static class Scene
 	}
 
 	// A tween, disabled until the scripts play it, as NGUI tweens are set in the scene.
-	static T Tween<T>(Transform t, bool play = false) where T : UITweener, new()
+	static T Tween<T>(Transform t) where T : UITweener, new()
 	{
 		T tween = Add<T>(t);
-		tween.enabled = play;
+		tween.enabled = false;
 		return tween;
 	}
 
@@ -67,7 +67,8 @@ public static class Scene
 		Transform g = Game.transform;
 		GameControl control = Add<GameControl>(g);
 		UIManager ui = Add<UIManager>(g);
-		Add<GuildeControl>(g).enabled = false;
+		GuildeControl guide = Add<GuildeControl>(g);
+		guide.enabled = false;
 		LanguageManager language = Add<LanguageManager>(g);
 		Add<AudioManager>(g);
 		Add<SprinterManager>(g);
@@ -75,7 +76,6 @@ public static class Scene
 		ShopManager shop = Add<ShopManager>(g);
 		FaceManager face = Add<FaceManager>(g);
 		InfinityMode mode = Add<InfinityMode>(g);
-		GuildeControl guide = g.GetComponent<GuildeControl>();
 
 		Transform cam = Obj("Main Camera", r, 0, 1);
 		cam.gameObject.tag = "MainCamera";
