@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object, GameObject and Component: the object tree, activation, cloning and destruction.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -115,10 +114,7 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour m = c as MonoBehaviour;
-				if (m == null || m.destroyed) continue;
-				MethodInfo method = Engine.Method(m.GetType(), methodName);
-				if (method == null) continue;
-				method.Invoke(m, method.GetParameters().Length == 0 ? null : new[] { value });
+				if (m != null && !m.destroyed) m.Call(methodName, value);
 			}
 		}
 
