@@ -20,10 +20,10 @@ public static class Host
 		for (int i = 0; i < Math.Round(seconds / FrameTime) && !Application.HasQuit; i++) Engine.Frame(FrameTime);
 	}
 
-	// The first active object of that name, one that can be touched first.
+	// The first active object of that name, one that can be touched first; food only while it is on the screen.
 	public static Transform Find(string name)
 	{
-		IEnumerable<GameObject> named = Engine.Objects.Where(g => g.name == name && g.activeInHierarchy);
+		IEnumerable<GameObject> named = Engine.Objects.Where(g => g.name == name && g.activeInHierarchy && (g.GetComponent<RewardJudge>() == null || OnScreen(g.transform)));
 		GameObject found = named.FirstOrDefault(g => g.GetComponent<Collider>() != null) ?? named.FirstOrDefault();
 		return found == null ? null : found.transform;
 	}
@@ -43,17 +43,31 @@ public static class Host
 		Engine.Frame(FrameTime);
 	}
 
-	// Clicks the button at that path under the UI panel, as NGUI does: only an active button with an enabled collider.
+	// The screen spans Screen.width by Screen.height around the centre.
+	static bool OnScreen(Transform t)
+	{
+		return Math.Abs(t.position.x) <= Screen.width / 2 && Math.Abs(t.position.y) <= Screen.height / 2;
+	}
+
+	static bool Shrunk(Transform t)
+	{
+		for (; t != null; t = t.parent) if (t.localScale.x == 0) return true;
+		return false;
+	}
+
+	// Clicks the button at that path under the UI panel, as NGUI does: only an active button with an enabled collider, not scaled to zero; a toggle flips.
 	public static bool Press(string path)
 	{
 		Transform t = Scene.UIPanel.transform.Find(path);
-		if (t == null || !t.gameObject.activeInHierarchy || t.GetComponent<UIButton>() == null || !t.collider.enabled)
+		if (t == null || !t.gameObject.activeInHierarchy || t.GetComponent<UIButton>() == null || !t.collider.enabled || Shrunk(t))
 		{
 			Console.WriteLine("cannot press " + path);
 			return false;
 		}
 		UICamera.lastHit = new RaycastHit { collider = t.collider };
 		foreach (EventDelegate d in t.GetComponent<UIButton>().onClick) d.Execute();
+		UIToggle toggle = t.GetComponent<UIToggle>();
+		if (toggle != null) toggle.value = !toggle.value;
 		return true;
 	}
 
@@ -103,15 +117,15 @@ public static class Host
 		{
 			UILabel label = t.GetComponent<UILabel>();
 			if (label != null && label.text != string.Empty) s.AppendLine("  " + PathOf(t) + ": \"" + label.text.Replace("\n", "\\n") + "\"");
-			List<UISprite> digits = t.Cast<Transform>().Where(Visible).Select(c => c.GetComponent<UISprite>()).ToList();
-			if (digits.Count > 0 && digits.All(d => d != null && d.transform.childCount == 0 && d.spriteName.Length == 1 && char.IsDigit(d.spriteName[0])))
+			List<UISprite> digits = t.Cast<Transform>().Where(Visible).Select(c => c.GetComponent<UISprite>()).Where(d => d != null).ToList();
+			if (digits.Count > 0 && digits.All(d => d.transform.childCount == 0 && d.spriteName.Length == 1 && char.IsDigit(d.spriteName[0])))
 				s.AppendLine("  " + PathOf(t) + ": " + string.Concat(digits.OrderBy(d => d.transform.localPosition.x).Select(d => d.spriteName)));
 			UISprite sprite = t.GetComponent<UISprite>();
 			if (sprite != null && t.GetComponent<RewardJudge>() == null && !(sprite.spriteName.Length == 1 && char.IsDigit(sprite.spriteName[0])))
 				s.AppendLine("  " + PathOf(t) + ": [" + sprite.spriteName + "]");
 			if (t.GetComponent<UIToggle>() != null) s.AppendLine("  " + PathOf(t) + ": " + (t.GetComponent<UIToggle>().value ? "checked" : "unchecked"));
 			if (t.GetComponent<UIButton>() != null && t.collider.enabled) buttons.Add(PathOf(t));
-			if (t.GetComponent<RewardJudge>() != null) items.Add(t.name);
+			if (t.GetComponent<RewardJudge>() != null && OnScreen(t)) items.Add(t.name);
 		}
 		s.AppendLine("buttons: " + string.Join(", ", buttons));
 		if (items.Count > 0) s.AppendLine("items: " + string.Join(", ", items));

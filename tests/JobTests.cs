@@ -48,7 +48,7 @@ public class JobTests : GameTest
 		Press("Guide/Step3/Next");
 		for (int i = 0; i < 6; i++) TapInWindow();
 		Assert.True(Shown("Guide/Step5"));
-		for (int i = 0; i < 3; i++) { Host.Wait(0.2f); Host.Tap("Guilde"); }
+		for (int i = 0; i < 3; i++) Eat("Guilde");
 		Assert.True(Shown("Guide/Step6"));
 		Press("Guide/Step6/Low");
 		Assert.Equal(1, PlayerPrefs.GetInt("Bloom"));
@@ -176,8 +176,8 @@ public class JobTests : GameTest
 		Start();
 		Press("Main/Rank");
 		Assert.Equal("300", Text("Rank/List/0/score"));
-		Assert.Equal("[FFFF00]2th run", Text("Rank/List/0/name"));
-		Assert.Equal("1th run", Text("Rank/List/1/name"));
+		Assert.Equal("[FFFF00]2. run", Text("Rank/List/0/name"));
+		Assert.Equal("1. run", Text("Rank/List/1/name"));
 		Press("Rank/Close");
 	}
 
@@ -202,11 +202,14 @@ public class JobTests : GameTest
 		PlayerPrefs.UseFile(prefs);
 		Start();
 		Press("Main/Music");
+		Assert.Contains("Main/Music: checked", Host.Show());
 		Press("Main/Bloom");
 		Assert.False(Camera.main.GetComponent<CameraEffect>().Bloom.enabled);
 		Press("Main/Bloom");
 		Assert.True(Camera.main.GetComponent<CameraEffect>().Bloom.enabled);
+		Assert.Contains("Main/Bloom: unchecked", Host.Show());
 		Press("Main/Bloom");
+		Assert.Contains("Main/Bloom: checked", Host.Show());
 		Press("Main/Set/2");
 		Assert.Equal(2, LanguageManager.NowLanguage);
 		Fresh();

@@ -10,7 +10,7 @@ public class RuleTests : GameTest
 	{
 		Transform item = (Transform)UnityEngine.Object.Instantiate(RewardManager._Instance.Items.First(i => i.prefab.name == type.ToString()).prefab);
 		item.parent = RewardManager._Instance.RewardRoot;
-		item.localPosition = Vector3.zero;
+		item.position = Vector3.zero;
 		return item;
 	}
 
@@ -154,13 +154,12 @@ public class RuleTests : GameTest
 		Host.Tap();
 		Assert.False(Shown("Guide/Step4/Add/0"));
 		for (int i = 0; i < 6; i++) TapInWindow();
-		Host.Wait(0.2f);
-		Host.Tap("Guilde");
+		Eat("Guilde");
 		Assert.True(Shown("Guide/Step5/Add/0"));
 		Miss();
 		Host.Tap();
 		Assert.False(Shown("Guide/Step5/Add/0"));
-		for (int i = 0; i < 3; i++) { Host.Wait(0.2f); Host.Tap("Guilde"); }
+		for (int i = 0; i < 3; i++) Eat("Guilde");
 		Assert.True(Shown("Guide/Step6"));
 	}
 }
