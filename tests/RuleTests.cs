@@ -47,6 +47,20 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
+	[InlineData(150, 1, 50)]
+	[InlineData(1000, 3, 700)]
+	public void BuyIsWithdrawnWhenTheNextItemCouldNotBePaidOrTheMaximumIsReached(int gold, int bought, int left)
+	{
+		PlayerPrefs.SetInt("NowGold", gold);
+		Start();
+		Press("Main/Shop");
+		Press("Shop/List/4");
+		while (Host.Press("Shop/Buy")) { }
+		Assert.Equal(left, GameData.NowGold);
+		Assert.Contains("DJ_0|0|" + bought, PlayerPrefs.GetString("ShopList"));
+	}
+
+	[Theory]
 	[InlineData(1, 4, 5)]
 	[InlineData(1, 5, 5)]
 	[InlineData(0, 3, 3)]

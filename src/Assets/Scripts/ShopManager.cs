@@ -260,7 +260,7 @@ public class ShopManager : MonoBehaviour {
 				return;
 			}
 			type.nowCount++;
-			if(type.nowCount == type.maxCount){
+			if(type.nowCount == type.maxCount||type.cost>GameData.NowGold-type.cost){
 				Buy.gameObject.SetActive(false);
 			}
 		}else if(type.state == EquipState.None){
