@@ -85,11 +85,11 @@ public static class Host
 
 	static bool Visible(Transform t)
 	{
-		if (!t.gameObject.activeInHierarchy) return false;
+		if (!t.gameObject.activeInHierarchy || Shrunk(t)) return false;
 		for (; t != null; t = t.parent)
 		{
 			TweenAlpha a = t.GetComponent<TweenAlpha>();
-			if (t.localScale.x == 0 || (a != null && a.value <= 0)) return false;
+			if (a != null && a.value <= 0) return false;
 		}
 		return true;
 	}

@@ -60,7 +60,7 @@ public abstract class GameTest
 	// Taps in each jump window until the named food is on the screen out of a window, then touches it.
 	protected static void Eat(string name)
 	{
-		for (int i = 0; i < 600 && (Host.Find(name) == null || Host.Find(name).collider == null || JudgeControl._Instance.canClick); i++)
+		for (int i = 0; i < 600 && (Host.Find(name)?.collider == null || JudgeControl._Instance.canClick); i++)
 			if (JudgeControl._Instance.canClick) Host.Tap(); else Host.Wait(Host.FrameTime);
 		Host.Tap(name);
 	}
