@@ -34,6 +34,7 @@ public class RuleTests : GameTest
 	{
 		PlayerPrefs.SetString("ShopList", "DJ_0|0|2-JS_C_2|2|0-CH_B|2|0-BJ_B|2|0-YY_2|2|0");
 		Start();
+		Assert.Contains("JS_C_2|2|0", PlayerPrefs.GetString("ShopList"));
 		ShopManager shop = ShopManager._Instance;
 		Assert.Equal("JS_C_2", shop.EquipRole.iconName);
 		Assert.Equal("CH_B", shop.Path[0].material.GetTexture("_MainTex").name);
@@ -132,6 +133,10 @@ public class RuleTests : GameTest
 		Assert.True(GameData.Immune);
 		Miss();
 		Assert.Equal(1, GameData.Life);
+		Spawn(RewardJudge.RewardType.Hot);
+		Host.Tap("Hot");
+		for (int i = 0; i < 900 && GameData.Immune; i++) Host.Wait(Host.FrameTime);
+		Assert.Equal(1, GameData.Speed);
 		Assert.Equal(GameData.StateType.Play, GameData.nowState);
 		Host.Wait(10);
 		Assert.Equal(GameData.StateType.Over, GameData.nowState);

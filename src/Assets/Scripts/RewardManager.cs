@@ -124,14 +124,14 @@ public class RewardManager : MonoBehaviour {
 	}
 
 	IEnumerator SetSpeed(RewardJudge.RewardType type){
-		float start=GameData.Speed;
+		float start=1;
 		float end=0;
 		float time=5.5f;
 		if(type==RewardJudge.RewardType.Hot){
 			Ring[0].enableEmission = true;
 			Ring[1].enableEmission = true;
 			GameData.Immune = true;
-			end = GameData.Speed*2;
+			end = start*2;
 		}else if(type==RewardJudge.RewardType.Ice){
 			Ring[0].enableEmission = false;
 			Ring[1].enableEmission = false;
@@ -139,7 +139,7 @@ public class RewardManager : MonoBehaviour {
 			end = 0.5f;
 			time = 3f;
 		}
-		yield return StartCoroutine(ChangeSpeed(start,end,0.5f));
+		yield return StartCoroutine(ChangeSpeed(GameData.Speed,end,0.5f));
 		yield return StartCoroutine(WaitTime(time));
 		if(type==RewardJudge.RewardType.Hot){
 			Ring[0].enableEmission=false;

@@ -93,9 +93,6 @@ public class ShopManager : MonoBehaviour {
 				string[] szz = st[i].Split('|');
 				temp.Add(szz[0],st[i]);
 			}
-			if(st.Length!=ShopItems.Count){
-				Save();
-			}
 		}
 		for(int i=0;i<ShopItems.Count;i++){
 			if(temp.ContainsKey(ShopItems[i].iconName)){
@@ -123,6 +120,9 @@ public class ShopManager : MonoBehaviour {
 					break;
 				}
 			}
+		}
+		if(s!=string.Empty&&temp.Count!=ShopItems.Count){
+			Save();
 		}
 	}
 	public void Save(){

@@ -32,6 +32,7 @@ public class SprinterManager : MonoBehaviour {
 		SprinterStruct ss = new SprinterStruct ();
 		ss.tf = tf;
 		ss.speed = speed;
+		ss.totallength = length;
 		ss.loop = loop;
 		SprinterData.Add (ss);
 	}
