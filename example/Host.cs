@@ -39,7 +39,9 @@ public static class Host
 
 	public static void Key(string name)
 	{
-		Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), name, true), Input.mousePosition);
+		KeyCode key;
+		if (!Enum.TryParse(name, true, out key)) { Console.WriteLine("no key " + name); return; }
+		Input.Press(key, Input.mousePosition);
 		Engine.Frame(FrameTime);
 	}
 
@@ -80,7 +82,9 @@ public static class Host
 	public static void Answer(string result)
 	{
 		if (AndroidPopUp.Open == null) { Console.WriteLine("no pop-up is open"); return; }
-		AndroidPopUp.Open.Answer((AndroidDialogResult)Enum.Parse(typeof(AndroidDialogResult), result, true));
+		AndroidDialogResult answer;
+		if (!Enum.TryParse(result, true, out answer)) { Console.WriteLine("no answer " + result); return; }
+		AndroidPopUp.Open.Answer(answer);
 	}
 
 	static bool Visible(Transform t)
@@ -146,7 +150,7 @@ public static class Host
 		string arg = p.Length > 1 ? p[1].Trim() : null;
 		switch (p[0])
 		{
-			case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait": float seconds; if (float.TryParse(arg, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out seconds)) Wait(seconds); else goto default; break;
 			case "tap": Tap(arg); break;
 			case "key": Key(arg); break;
 			case "press": Press(arg); break;

@@ -276,6 +276,8 @@ public class JobTests : GameTest
 		Start();
 		Host.Key("Escape");
 		Assert.Contains("Do you want to quit?", Out.ToString());
+		Host.Answer("maybe");
+		Assert.Contains("no answer maybe", Out.ToString());
 		Host.Answer("YES");
 		Assert.True(Application.HasQuit);
 	}
@@ -292,6 +294,9 @@ public class JobTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 		Host.Key("Space");
 		Assert.Equal(1, Time.timeScale);
+		Assert.True(Host.Run("key Escap") && Host.Run("wait x"));
+		Assert.Contains("no key Escap", Out.ToString());
+		Assert.Contains("commands:", Out.ToString());
 		Host.Tap();
 		Assert.True(UI("Click").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(-5000, UI("Click").position.x);
