@@ -60,7 +60,7 @@ public static class Host
 	// Clicks the button at that path under the UI panel, as NGUI does: only an active button with an enabled collider, not scaled to zero; a toggle flips.
 	public static bool Press(string path)
 	{
-		Transform t = Scene.UIPanel.transform.Find(path);
+		Transform t = path == null ? null : Scene.UIPanel.transform.Find(path);
 		if (t == null || !t.gameObject.activeInHierarchy || t.GetComponent<UIButton>() == null || !t.collider.enabled || Shrunk(t))
 		{
 			Console.WriteLine("cannot press " + path);

@@ -294,7 +294,7 @@ public class JobTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 		Host.Key("Space");
 		Assert.Equal(1, Time.timeScale);
-		Assert.True(Host.Run("key Escap") && Host.Run("wait x"));
+		Assert.True(Host.Run("key Escap") && Host.Run("wait x") && Host.Run("press"));
 		Assert.Contains("no key Escap", Out.ToString());
 		Assert.Contains("commands:", Out.ToString());
 		Host.Tap();
