@@ -166,12 +166,12 @@ public class UIManager : MonoBehaviour {
 	public void GetAudio(){ //获取音频开关
 		Music = PlayerPrefs.GetInt("Music"); //读取音乐状态
 		Scene.GetComponent<AudioSource>().enabled = (Music == 0); //音频开关是否播放场景音乐
-		MusicToggle.value = (Music == 0) ? false : true; //音乐勾是否打开
+		MusicToggle.value = Music != 0; //音乐勾是否打开
 	}
 	
 	public void GetBloom(){ //获取辉光开关
 		Bloom = PlayerPrefs.GetInt("Bloom"); //读取辉光
-		BloomToggle.value = Bloom == 1 ? true: false; //是否开启辉光
+		BloomToggle.value = Bloom == 1; //是否开启辉光
 		Camera.main.gameObject.SendMessage("OpenBloom", Bloom == 0); //是否打开辉光
 		Camera.main.gameObject.SendMessage("OpenBlur", Bloom == 0); //是否打开模糊
 	}
@@ -537,7 +537,7 @@ public class UIManager : MonoBehaviour {
 		foreach(Transform child in s){ //遍历当前成绩
 			Destroy(child.gameObject); //摧毁当前成绩背景
 		}
-		List<UISprite> _scoreliat = new List<UISprite>(); //成绩列表
+		List<UISprite> _scoreList = new List<UISprite>(); //成绩列表
 		for(int i = 0; i < _score.Length; i++){ //遍历成绩
 			Transform _s = Instantiate(Num.transform) as Transform; //克隆贴图
 			_s.parent = s; //转变父级
@@ -545,14 +545,14 @@ public class UIManager : MonoBehaviour {
 			_s.localPosition = new Vector3(-120 + -(_score.Length - 1 - i) * (Num.localSize.x + numOffset), -5, 0); //调整位置
 			_s.localScale = Vector3.one; //改变等级
 			_s.GetComponent<UISprite>().spriteName = "0"; //改变贴图为0
-			_scoreliat.Add(_s.GetComponent<UISprite>()); //添加精灵
+			_scoreList.Add(_s.GetComponent<UISprite>()); //添加精灵
 		}
-		StartCoroutine(AddCount(_scoreliat, 0, GameData.NextNum, Mathf.Clamp((float)GameData.NextNum/50000, 0.5F, 2), true)); //更改精灵
+		StartCoroutine(AddCount(_scoreList, 0, GameData.NextNum, Mathf.Clamp((float)GameData.NextNum/50000, 0.5F, 2), true)); //更改精灵
 		Transform g = Over.Find("OverNum/Gold");
 		foreach(Transform child in g){
 			Destroy(child.gameObject);
 		}
-		List<UISprite> _goldliat = new List<UISprite>();
+		List<UISprite> _goldList = new List<UISprite>();
 		for(int i = 0; i < _gold.Length; i++){
 			Transform _g = Instantiate(Num.transform) as Transform;
 			_g.parent = g;
@@ -560,9 +560,9 @@ public class UIManager : MonoBehaviour {
 			_g.localPosition = new Vector3(-120 + -(_gold.Length - 1 - i) * (Num.localSize.x + numOffset), -5, 0);
 			_g.localScale = Vector3.one;
 			_g.GetComponent<UISprite>().spriteName = "0";
-			_goldliat.Add(_g.GetComponent<UISprite>());
+			_goldList.Add(_g.GetComponent<UISprite>());
 		}
-		StartCoroutine(AddCount(_goldliat, 0, int.Parse(_gold), Mathf.Clamp((float)int.Parse(_gold)/100, 0.2F, 2), false));
+		StartCoroutine(AddCount(_goldList, 0, int.Parse(_gold), Mathf.Clamp((float)int.Parse(_gold)/100, 0.2F, 2), false));
 	}
 	
 	IEnumerator AddCount(List<UISprite> nums, int begin, int end, float time, bool audio = false){
@@ -573,7 +573,7 @@ public class UIManager : MonoBehaviour {
 			t += Time.deltaTime / time;
 			now = Mathf.Lerp(begin, end, t);
 			string temp = (int)now + string.Empty;
-			for(int i = 0; i < temp.ToString().Length; i++){
+			for(int i = 0; i < temp.Length; i++){
 				if(temp.Length == nums.Count){
 					nums[i].spriteName = temp[i].ToString();
 				}else{
@@ -608,7 +608,7 @@ public class UIManager : MonoBehaviour {
 			_s.name = i.ToString();
 			_s.localPosition = new Vector3(-i * (Num.localSize.x + numOffset), 0, 0); //设置位置
 			_s.localScale = Vector3.one; //设置等级
-			_s.gameObject.SetActive(i == 0 ? true : false); //激活第一个
+			_s.gameObject.SetActive(i == 0); //激活第一个
 		}
 	}
 	
@@ -619,21 +619,21 @@ public class UIManager : MonoBehaviour {
 			record = false;
 		}
 		Transform n = Play.Find("Now"); //当前数字
-		string _best = ((int)GameData.NowNum).ToString(); //记录数字
-		for(int i = _best.Length - 1; i >= 0; i--){ //遍历数字
-			Transform _s = n.Find((_best.Length - 1 - i) + string.Empty); //查找数字
+		string _now = ((int)GameData.NowNum).ToString(); //记录数字
+		for(int i = _now.Length - 1; i >= 0; i--){ //遍历数字
+			Transform _s = n.Find((_now.Length - 1 - i) + string.Empty); //查找数字
 			_s.gameObject.SetActive(true); //激活数字
-			_s.GetComponent<UISprite>().spriteName = _best[i].ToString(); //设置精灵
+			_s.GetComponent<UISprite>().spriteName = _now[i].ToString(); //设置精灵
 		}
-		for(int i = _best.Length; i < 9; i++){
+		for(int i = _now.Length; i < 9; i++){
 			n.Find(i + string.Empty).gameObject.SetActive(false); //为超过的数字消失
 		}
 	}
 	
 	public void ShowCount(){
-		Transform _ = Play.Find("Site");
+		Transform site = Play.Find("Site");
 		Transform _s = Instantiate(Count.transform) as Transform;
-		_s.parent = _;
+		_s.parent = site;
 		_s.localPosition = Vector3.right * 1000;
 		iTween.MoveTo(_s.gameObject, iTween.Hash("position", Vector3.zero, "islocal", true, "time", 0.3F, "easetype", iTween.EaseType.easeOutExpo));
 		iTween.MoveTo(_s.gameObject, iTween.Hash("position", Vector3.left * 1000, "islocal", true, "delay", 0.6, "time", 0.3F, "easetype", iTween.EaseType.easeInExpo));
@@ -652,18 +652,18 @@ public class UIManager : MonoBehaviour {
 	}
 	
 	public void ShowTip(bool b){
-		Transform _ = Play.Find("Jump");
+		Transform jump = Play.Find("Jump");
 		if(b){
-			_.GetComponent<TweenScale>().PlayForward();
+			jump.GetComponent<TweenScale>().PlayForward();
 		}else{
-			_.GetComponent<TweenScale>().PlayReverse();
+			jump.GetComponent<TweenScale>().PlayReverse();
 		}
 	}
 	
 	public void CameraPlay(bool show){
-		iTween _ = Camera.main.transform.GetComponent<iTween>();
-		if(_ != null){
-			Destroy(_);
+		iTween move = Camera.main.transform.GetComponent<iTween>();
+		if(move != null){
+			Destroy(move);
 		}
 		if(show){
 			iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", new Vector3(-3, Camera.main.transform.position.y, 0), "time", CameraSpeed, "easetype", iTween.EaseType.easeInSine));
