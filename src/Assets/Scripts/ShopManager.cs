@@ -248,10 +248,10 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	public void BuyItem(){
-		ShopItemData type = ShopItems[(int.Parse(ChooseItem.name))];
-		GameData.Last_Buy=type.iconName;
-		if(type.type == ShopType.Item){
-			if(type.cost==-1){
+		ShopItemData item = ShopItems[int.Parse(ChooseItem.name)];
+		GameData.Last_Buy=item.iconName;
+		if(item.type == ShopType.Item){
+			if(item.cost==-1){
 				if(GameData.CanBill){
 					GameControl._Instance.BillIt();
 				}else{
@@ -259,19 +259,19 @@ public class ShopManager : MonoBehaviour {
 				}
 				return;
 			}
-			type.nowCount++;
-			if(type.nowCount == type.maxCount||type.cost>GameData.NowGold-type.cost){
+			item.nowCount++;
+			if(item.nowCount == item.maxCount||item.cost>GameData.NowGold-item.cost){
 				Buy.gameObject.SetActive(false);
 			}
-		}else if(type.state == EquipState.None){
-			type.state = EquipState.Have;
+		}else if(item.state == EquipState.None){
+			item.state = EquipState.Have;
 			Buy.gameObject.SetActive(false);
 		}
-		if(type.cost>=0){
-			RefreshGold(type.cost);
+		if(item.cost>=0){
+			RefreshGold(item.cost);
 		}
 		RefreshCan();
-		RefreshOne(type.type);
+		RefreshOne(item.type);
 		
 		Save();
 	}
