@@ -48,7 +48,7 @@ public class SprinterManager : MonoBehaviour {
 					if(ss.loop==true){
 						ts=GameData.AniSpeed;
 					}
-				float length = Time.deltaTime * ss.speed * 5f*ts;
+				float length = Time.deltaTime * ss.speed * PlayerControl.PlayerSpeed*ts;
 				ss.tf.Translate (length * Vector3.left);
 					if(ss.loop==true){
 						if(ss.tf.position.x<-12){
